@@ -1,0 +1,10 @@
+using TorvoLor.Framework;
+
+[NodeCategory("Cutscene")]
+public class EndGameAction : IStoryCrafterAction, IStoryCrafterInstantAction
+{		
+	public void Execute(StoryItem storyItem)
+	{
+		Game.Instance.EndGame();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using TorvoLor.Framework;
+
+[NodeCategory("Cutscene")]
+public class ToggleSequenceBackgroundAction : IStoryCrafterAction, IStoryCrafterInstantAction
+{
+	public void Execute(StoryItem storyItem)
+	{
+		SequencePlayer.drawBackground = !SequencePlayer.drawBackground;
+	}
+}
