@@ -4,6 +4,19 @@ using System;
 
 namespace UnityEngine
 {
+	public static class Mathf
+	{
+		public static float Clamp01(float value)
+		{
+			return Math.Clamp(value, 0f, 1f);
+		}
+
+		public static float MoveTowards(float current, float target, float maxDelta)
+		{
+			return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
+		}
+	}
+
 	public struct Vector2
 	{
 		public float x;
@@ -76,7 +89,7 @@ namespace UnityEngine
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
-			t = Math.Clamp(t, 0f, 1f);
+			t = Mathf.Clamp01(t);
 			return a + (b - a) * t;
 		}
 

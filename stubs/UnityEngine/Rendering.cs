@@ -3,6 +3,7 @@
 // clips played are reported to the host.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -12,6 +13,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
+		public static Texture2D whiteTexture { get; } = new Texture2D { name = "white" };
 	}
 
 	public class Sprite : Object
@@ -97,7 +99,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Immediate-mode GUI: a button returns true in the frame the left mouse button goes down on it,
-	/// one button a click.
+	/// one button a click, and not where a button drawn after it in the last frame lies on top.
 	/// </summary>
 	public static class GUI
 	{
@@ -130,7 +132,8 @@ namespace UnityEngine
 		{
 			Record("button", position, text);
 			Vector2 pointer = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			if (_clickTaken || !Input.GetMouseButtonDown(0) || !position.Contains(pointer))
+			if (_clickTaken || !Input.GetMouseButtonDown(0) || !position.Contains(pointer)
+				|| drawn.Skip(_current.Count).Any(e => e.kind == "button" && e.rect.Contains(pointer)))
 				return false;
 			_clickTaken = true;
 			return true;

@@ -1,0 +1,8 @@
+namespace TorvoLor.Framework
+{
+	public enum Alignment
+	{
+		Vertical,
+		Horizontal
+	}
+}

@@ -1,0 +1,12 @@
+namespace TorvoLor.Framework
+{
+	public enum GameState
+	{
+		Running,
+		Paused,
+		Menu,
+		Ended,
+		Loading,
+		Sequence
+	}
+}

@@ -1,0 +1,9 @@
+namespace TorvoLor.Framework
+{
+	public enum InputScheme
+	{
+		Mouse,
+		Touch,
+		GamepadOrKeyboard
+	}
+}
