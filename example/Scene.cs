@@ -72,7 +72,7 @@ public static class Scene
 	{
 		Level(-6f, -4f, 12, 8, 0f, 0f);
 		Make("CellarEntry", -4.5f, -2.5f);
-		Make("Barrel", 0f, -1f).AddComponent<DynamicObstacle>().size = new Vector2(1f, 6f);
+		Make("Barrel", 0.5f, -1f).AddComponent<DynamicObstacle>().size = new Vector2(1f, 6f);
 		MakeUsable("Bed", 3.5f, 1.5f, "Bed");
 	}
 
