@@ -6,7 +6,7 @@ namespace TorvoLor.Framework.Adventure
 	/// <summary>
 	/// The items the hero carries. It keeps to the bottom left of the screen; while open, each item
 	/// shows in a row beside the bag, on the Input layer to be clicked. Opened for the gamepad or
-	/// keyboard, the first item is selected, left and right move the selection and Back closes it.
+	/// keyboard, the first item is selected and left and right move the selection.
 	/// </summary>
 	public class AdventureInventory : MonoBehaviour, INavigationInput
 	{
@@ -111,10 +111,11 @@ namespace TorvoLor.Framework.Adventure
 		{
 		}
 
+		/// <summary>
+		/// The pad's Back button is also its inventory button, which closes it already.
+		/// </summary>
 		public void InputBack()
 		{
-			BaseGameController.Instance.navigationInput.Remove(this);
-			Toggle();
 		}
 
 		private void MoveSelection(int step)
