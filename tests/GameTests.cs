@@ -185,7 +185,7 @@ public class GameTests
 		Assert.True(Host.Hero.transform.position.y > 2f);
 		Assert.Equal(1f, Host.Highlight("Well"));
 		Host.Key("Use");
-		Assert.True(Host.Drawn("An old well. The water is far below.") || game.state == GameState.Sequence);
+		Assert.Equal(GameState.Sequence, game.state);
 		Host.Key("Use");
 
 		game.inventory.Add("Key");

@@ -173,11 +173,6 @@ namespace UnityEngine
 			return gameObject.GetComponent<T>();
 		}
 
-		public T[] GetComponents<T>()
-		{
-			return gameObject.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return gameObject.GetComponentInChildren<T>();
@@ -186,11 +181,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>()
 		{
 			return gameObject.GetComponentsInChildren<T>();
-		}
-
-		public void SendMessage(string methodName)
-		{
-			gameObject.SendMessage(methodName);
 		}
 	}
 
