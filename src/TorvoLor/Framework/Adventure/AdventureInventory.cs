@@ -75,13 +75,13 @@ namespace TorvoLor.Framework.Adventure
 		public void Select(InventoryDisplayItem display)
 		{
 			selectedItem = items[display.index];
-			Refresh();
+			ShowSelection();
 		}
 
 		public void Deselect()
 		{
 			selectedItem = null;
-			Refresh();
+			ShowSelection();
 		}
 
 		public void SetInputScheme(InputScheme scheme)
@@ -123,7 +123,7 @@ namespace TorvoLor.Framework.Adventure
 			if (hasItems)
 			{
 				selectedItem = items[(System.Math.Max(0, items.IndexOf(selectedItem)) + step) % items.Count];
-				Refresh();
+				ShowSelection();
 			}
 		}
 
@@ -153,8 +153,17 @@ namespace TorvoLor.Framework.Adventure
 				InventoryDisplayItem display = displayObject.AddComponent<InventoryDisplayItem>();
 				display.SetItemAndPos(items[i], i);
 				display.SetPosX(1.2f * (i + 1));
-				display.ShowCursor(items[i] == selectedItem);
 				_displays.Add(display);
+			}
+
+			ShowSelection();
+		}
+
+		private void ShowSelection()
+		{
+			foreach (InventoryDisplayItem display in _displays)
+			{
+				display.ShowCursor(items[display.index] == selectedItem);
 			}
 		}
 	}
