@@ -127,6 +127,6 @@ public static class Program
 		}
 		Vector3 screen = Camera.main.WorldToScreenPoint(target.transform.position);
 		Console.WriteLine(name + " at " + (Vector2)target.transform.position + ", screen " + new Vector2(screen.x, Screen.height - screen.y)
-			+ string.Concat(target.GetComponentsInChildren<SpriteRenderer>().Select(s => ", " + s.name + " alpha " + s.color.a.ToString("0.00"))));
+			+ string.Concat(target.GetComponentsInChildren<SpriteRenderer>().Select(s => ", " + s.name + " alpha " + s.color.a.ToString("0.00") + (s.enabled ? "" : " hidden"))));
 	}
 }

@@ -140,7 +140,7 @@ public class GameTests
 		Host.Frames(120);
 		Assert.Equal(GameState.Sequence, game.state);
 		Host.Frames(10);
-		Assert.True(Host.Drawn("Guard") && Host.Drawn("You have ##gold## gold."));
+		Assert.True(Host.Drawn("Guard") && Host.Drawn("You have 5 gold."));
 		Host.Click(100, 100);
 		Host.Frames(1);
 		Assert.True(Host.Drawn("Do you want the key to the door?") && Host.Drawn("No, thanks."));
@@ -161,8 +161,10 @@ public class GameTests
 		game.inventory.Add("Key");
 		Host.Click(50, 550);
 		Host.Frames(1);
+		Assert.False(Host.Cursor("Key").enabled);
 		Host.Click(110, 550);
 		Assert.Equal("Key", game.inventory.selectedItem.name);
+		Assert.True(Host.Cursor("Key").enabled);
 		Host.ClickOn(GameObject.Find("Door"));
 		Assert.Null(game.inventory.selectedItem);
 		Host.Frames(200);
@@ -192,7 +194,7 @@ public class GameTests
 		Host.Hero.transform.position = new Vector3(8.5f, -4.5f);
 		Host.Frames(2);
 		Host.Pad("Action2");
-		Assert.Equal("Key", game.inventory.selectedItem.name);
+		Assert.True(Host.Cursor("Key").enabled);
 		Host.Pad("Action1");
 		Assert.False(game.inventory.isOpen);
 		Host.Frames(1);

@@ -74,6 +74,12 @@ static class Host
 		return GUI.drawn.Any(e => e.text == text);
 	}
 
+	/// <summary>The selection cursor of an item's display in the open inventory.</summary>
+	public static SpriteRenderer Cursor(string item)
+	{
+		return GameObject.Find(item).transform.FindChild("Cursor").GetComponent<SpriteRenderer>();
+	}
+
 	public static float Highlight(string name)
 	{
 		return GameObject.Find(name).transform.FindChild("Highlight").GetComponent<SpriteRenderer>().color.a;

@@ -39,6 +39,7 @@ public class StoryTests
 	{
 		_player.StartSequence("Guard");
 		Assert.Equal(new[] { "StartedNewSequence", "StoryItem 1" }, _events);
+		Assert.Equal("You have 5 gold.", _player.GetContentFromItem(GuardItem(1)));
 		_player.Next();
 		Assert.Equal("StoryItem 4", _events.Last());
 		List<StoryChoice> choices = _player.GetChoices();
@@ -49,7 +50,7 @@ public class StoryTests
 
 		_events.Clear();
 		_player.StartSequence("Guard");
-		Assert.Equal("You have 5 gold.", _player.GetContentFromItem(GuardItem(1)));
+		Assert.Equal("You have 10 gold.", _player.GetContentFromItem(GuardItem(1)));
 		_player.Next();
 		Assert.Equal(new[] { "StartedNewSequence", "StoryItem 1", "StoryItem 9" }, _events);
 		Assert.Equal(10, _player.GetIntValue("gold"));

@@ -151,6 +151,11 @@ namespace TorvoLor.Framework.Adventure
 				displayObject.AddComponent<SpriteRenderer>();
 				displayObject.AddComponent<BoxCollider2D>().isTrigger = true;
 				InventoryDisplayItem display = displayObject.AddComponent<InventoryDisplayItem>();
+				GameObject cursorObject = new GameObject("Cursor");
+				cursorObject.transform.parent = displayObject.transform;
+				cursorObject.transform.localPosition = new Vector3(0f, 0f, 0f);
+				display.cursor = cursorObject.AddComponent<SpriteRenderer>();
+				display.cursor.sprite = Resources.Load<Sprite>("Art/Selection");
 				display.SetItemAndPos(items[i], i);
 				display.SetPosX(1.2f * (i + 1));
 				_displays.Add(display);
