@@ -214,6 +214,7 @@ public class InputController : MonoBehaviour, IInputController
 				if (usable != null) {
 					AdventureItem item = _inventory.selectedItem;
 					usable.UseWithItem(item);
+					Game.Instance.navigationInput.Remove(_inventory);
 					_inventory.Toggle();
 				}
 			}

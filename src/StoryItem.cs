@@ -507,6 +507,10 @@ public class StoryItem
 
             case "multi":
                 this.type = StoryItemType.Multi;
+                if (jsonData["speaker"] != null)
+                {
+                    this._speakerId = (int)jsonData.GetNumber("speaker");
+                }
                 // Multi content is not read here; it arrives later through ReloadContent.
                 this._toggle = jsonData.GetBoolean("toggle");
                 ReadConnectionsFromJsonData(jsonData);

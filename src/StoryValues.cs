@@ -14,19 +14,19 @@ public class StoryValues
 
     #region Visited Content Item
     /// <summary>
-    /// Entries are the dialogue name with the node id appended and no separator, so "a" with node
-    /// 12 and "a1" with node 2 both give "a12".
+    /// Entries are the dialogue name and the node id with a colon between, so "a" with node 12
+    /// gives "a:12" and "a1" with node 2 gives "a1:2".
     /// </summary>
     public bool HasSpokenDialogue(string dialogueName, int node)
     {
-        return spokenDialogue.Contains(dialogueName + node);
+        return spokenDialogue.Contains(dialogueName + ":" + node);
     }
 
     public void MarkSpokenDialogue(string dialogueName, int node)
     {
         if (!HasSpokenDialogue(dialogueName, node))
         {
-            spokenDialogue.Add(dialogueName + node);
+            spokenDialogue.Add(dialogueName + ":" + node);
         }
     }
     #endregion

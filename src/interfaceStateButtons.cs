@@ -79,12 +79,12 @@ public class InterfaceStateButtons : TorvoLor.Framework.INavigationInput, IState
 
 		float xPos = GetXCenter() - TorvoLor.Framework.BaseInterfaceManager.buttonWidth * 0.5f;
 
-		int count = _buttonNames.Count;
+		int count = _alignment == TorvoLor.Framework.Alignment.Vertical ? _buttonNames.Count : Math.Min(_buttonNames.Count, 1);
 		if(_hasTitle)
 			count++;
 
-		// The title counts as one row. Rows are buttonHeight tall with half-height gaps, e.g. 4
-		// rows of 40 give 4*40 + 3*20 = 220.
+		// The title counts as one row, and so do all the buttons of a horizontal menu. Rows are
+		// buttonHeight tall with half-height gaps, e.g. 4 rows of 40 give 4*40 + 3*20 = 220.
 		float totalHeight = (count) * TorvoLor.Framework.BaseInterfaceManager.buttonHeight + (count - 1) * (TorvoLor.Framework.BaseInterfaceManager.buttonHeight * 0.5f);
 		float yPos = GetYCenter() - totalHeight * 0.5f;
 

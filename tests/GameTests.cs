@@ -197,7 +197,11 @@ public class GameTests
 		Assert.True(Host.Cursor("Key").enabled);
 		Host.Pad("Action1");
 		Assert.False(game.inventory.isOpen);
+		// The closed inventory no longer takes menu navigation.
+		Input.SetAxis("Horizontal", 1f);
 		Host.Frames(1);
+		Input.SetAxis("Horizontal", 0f);
+		Assert.Null(game.inventory.selectedItem);
 		Assert.True(Host.Drawn("The key fits."));
 	}
 

@@ -78,6 +78,7 @@ public class StoryTests
 		Sequence sequence = ScriptableObject.CreateInstance<Sequence>();
 		sequence.LoadFromFile("Guard");
 		Assert.Equal("Do you want the key to the door?", sequence.GetItem(4).content);
+		Assert.Equal(1, sequence.GetItem(4).speakerId);
 		Assert.False(sequence.isModified);
 		foreach (int id in new[] { 0, 1, 2, 3, 4, 6 })
 		{

@@ -527,8 +527,8 @@ namespace TorvoLor.Framework
                     SetIntValue(item.key, intValue);
                     break;
 
-                // The increment, decrement, add and subtract cases write the dictionary directly,
-                // so they do not raise valuesChanged, unlike the Set cases. A missing key starts
+                // The increment, decrement, add and subtract cases write the dictionary directly
+                // and then raise valuesChanged, as the Set cases do. A missing key starts
                 // from 0, so Decrement on a new key gives -1 and Subtract 3 gives -3.
                 case StoryItem.SetConditionType.IncrementNumber:
                     if (values.intValues.ContainsKey(item.key))
@@ -539,6 +539,7 @@ namespace TorvoLor.Framework
                     {
                         values.intValues[item.key] = 1;
                     }
+                    OnValuesChanged();
                     break;
 
                 case StoryItem.SetConditionType.DecrementNumber:
@@ -550,6 +551,7 @@ namespace TorvoLor.Framework
                     {
                         values.intValues[item.key] = -1;
                     }
+                    OnValuesChanged();
                     break;
 
                 case StoryItem.SetConditionType.AddNumber:
@@ -561,6 +563,7 @@ namespace TorvoLor.Framework
                     {
                         values.intValues[item.key] = intValue;
                     }
+                    OnValuesChanged();
                     break;
 
                 case StoryItem.SetConditionType.SubtractNumber:
@@ -572,6 +575,7 @@ namespace TorvoLor.Framework
                     {
                         values.intValues[item.key] = -intValue;
                     }
+                    OnValuesChanged();
                     break;
 
                 case StoryItem.SetConditionType.SetString:
