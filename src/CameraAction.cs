@@ -55,8 +55,7 @@ public class CameraAction : IStoryCrafterAction, IStoryCrafterInstantAction
 	public static CameraActionType TypeFromString(string typeName)
 	{
 		try {
-			CameraActionType type = (CameraActionType) System.Enum.Parse(typeof(CameraActionType), typeName, true);
-			return type;
+			return (CameraActionType) System.Enum.Parse(typeof(CameraActionType), typeName, true);
 		} catch {
 			return CameraActionType.Player;		
 		}  

@@ -212,8 +212,7 @@ public class InputController : MonoBehaviour, IInputController
 			if (_useButtonWasPressed && _inventory.selectedItem != null) {
 				IUsableWithItem usable = _focusList.GetUsableWithItem(_inventory.selectedItem);
 				if (usable != null) {
-					AdventureItem item = _inventory.selectedItem;
-					usable.UseWithItem(item);
+					usable.UseWithItem(_inventory.selectedItem);
 					Game.Instance.navigationInput.Remove(_inventory);
 					_inventory.Toggle();
 				}
@@ -315,7 +314,7 @@ public class InputController : MonoBehaviour, IInputController
 
 	void SetMovementToTarget()
 	{
-		Vector2 mousePos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		SetMovementToTarget(mousePos);
 	}
 	
@@ -323,7 +322,7 @@ public class InputController : MonoBehaviour, IInputController
 	{
 		// An invisible actor jumps straight to the spot instead of pathing.
 		if (_invisibleActor != null) {
-			actor.transform.position = (Vector3)targetPos;
+			actor.transform.position = targetPos;
 		} else 
 			actor.SetTarget(targetPos, 0.5f, false);
 		Game.Instance.audioManager.MovementCommand();					

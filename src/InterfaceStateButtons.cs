@@ -69,8 +69,7 @@ public class InterfaceStateButtons : TorvoLor.Framework.INavigationInput, IState
 	public virtual void OnGUI() {
 		if(_fadeIn) {
 			_timer.Update();
-			float alpha = _timer.progress;
-			GUI.color = new Color(1.0f, 1.0f, 1.0f, alpha);
+			GUI.color = new Color(1.0f, 1.0f, 1.0f, _timer.progress);
 
 		}
 
@@ -85,7 +84,7 @@ public class InterfaceStateButtons : TorvoLor.Framework.INavigationInput, IState
 
 		// The title counts as one row, and so do all the buttons of a horizontal menu. Rows are
 		// buttonHeight tall with half-height gaps, e.g. 4 rows of 40 give 4*40 + 3*20 = 220.
-		float totalHeight = (count) * TorvoLor.Framework.BaseInterfaceManager.buttonHeight + (count - 1) * (TorvoLor.Framework.BaseInterfaceManager.buttonHeight * 0.5f);
+		float totalHeight = count * TorvoLor.Framework.BaseInterfaceManager.buttonHeight + (count - 1) * (TorvoLor.Framework.BaseInterfaceManager.buttonHeight * 0.5f);
 		float yPos = GetYCenter() - totalHeight * 0.5f;
 
 		if(_hasTitle) {

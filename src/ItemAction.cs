@@ -31,8 +31,7 @@ public class ItemAction : IStoryCrafterAction, IStoryCrafterInstantAction
 	public static ItemActionType TypeFromString(string typeName)
 	{
 		try {
-			ItemActionType type = (ItemActionType) System.Enum.Parse(typeof(ItemActionType), typeName, true);
-			return type;
+			return (ItemActionType) System.Enum.Parse(typeof(ItemActionType), typeName, true);
 		} catch {
 			return ItemActionType.Get;		
 		} 

@@ -341,9 +341,7 @@ public class StoryItem
     public StoryItem Clone()
     {
         JSONObject json = this.ExportJSON();
-        StoryItem item = new StoryItem(this.id, json, this.sequence);
-
-        return item;
+        return new StoryItem(this.id, json, this.sequence);
     }
 
     /// <summary>
@@ -378,8 +376,7 @@ public class StoryItem
         System.Type type = Type.GetType(customActionType);
         if (type != null)
         {
-            object instance = Activator.CreateInstance(type);
-            this._actionHandler = instance as IStoryCrafterAction;
+            this._actionHandler = Activator.CreateInstance(type) as IStoryCrafterAction;
         }
     }
 
@@ -459,7 +456,7 @@ public class StoryItem
         JSONArray arr = new JSONArray();
         for (int i = 0; i < connections.Length; i++)
         {
-            arr.Add(new JSONValue(((double)connections[i])));
+            arr.Add(new JSONValue(connections[i]));
         }
 
         return arr;
