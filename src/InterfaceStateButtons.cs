@@ -150,7 +150,7 @@ public class InterfaceStateButtons : TorvoLor.Framework.INavigationInput, IState
 
 	private void DrawButtons(float xPos, float yPos) {
 		for(int i = 0; i < _buttonNames.Count; i++) {
-			 var bounds = new Rect(xPos, yPos, TorvoLor.Framework.BaseInterfaceManager.buttonWidth, TorvoLor.Framework.BaseInterfaceManager.buttonHeight);
+			var bounds = new Rect(xPos, yPos, TorvoLor.Framework.BaseInterfaceManager.buttonWidth, TorvoLor.Framework.BaseInterfaceManager.buttonHeight);
 			if(_selected == i) {
 				// Drawn before the button so the button renders over the highlight.
 				var selectBounds = bounds.Expand(8.0f);

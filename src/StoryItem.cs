@@ -109,7 +109,7 @@ public class StoryItem
         {
             if (_next != value)
             {
-                    this.MarkAsModified();
+                this.MarkAsModified();
             }
 
             _next = value;
@@ -219,7 +219,7 @@ public class StoryItem
         }
         set
         {
-                        if (value != _checkConditionType)
+            if (value != _checkConditionType)
             {
                 this.MarkAsModified();
             }
@@ -237,7 +237,7 @@ public class StoryItem
         }
         set
         {
-                        if (value != _setConditionType)
+            if (value != _setConditionType)
             {
                 this.MarkAsModified();
             }

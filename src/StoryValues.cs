@@ -59,11 +59,11 @@ public class StoryValues
       return json;
     }
 
-      /// <summary>
-      /// Every section must be present; a missing "strings", "ints" or "spoken" section makes its
-      /// loop fail after Reset has already cleared the current values.
-      /// </summary>
-      public void FromJSON(JSONObject values)
+    /// <summary>
+    /// Every section must be present; a missing "strings", "ints" or "spoken" section makes its
+    /// loop fail after Reset has already cleared the current values.
+    /// </summary>
+    public void FromJSON(JSONObject values)
     {
         Reset();
 
