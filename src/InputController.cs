@@ -42,7 +42,7 @@ public class InputController : MonoBehaviour, IInputController
 	/// True only on the frame the button goes down, from either the Unity "Use" button or the
 	/// InControl primary action.
 	/// </summary>
-	bool _useButtonWasPressed {
+	bool useButtonWasPressed {
 		get {
 			return Input.GetButtonDown("Use") || (InControl.InputManager.ActiveDevice != null && InControl.InputManager.ActiveDevice.Action1.WasPressed);
 		}
@@ -209,7 +209,7 @@ public class InputController : MonoBehaviour, IInputController
 		// While the inventory is open, the use button only applies the selected item to the
 		// nearest matching object, then closes the inventory; no movement happens.
 		if (_inventory.isOpen) {	
-			if (_useButtonWasPressed && _inventory.selectedItem != null) {
+			if (useButtonWasPressed && _inventory.selectedItem != null) {
 				IUsableWithItem usable = _focusList.GetUsableWithItem(_inventory.selectedItem);
 				if (usable != null) {
 					usable.UseWithItem(_inventory.selectedItem);
@@ -219,7 +219,7 @@ public class InputController : MonoBehaviour, IInputController
 			}
 			return;
 		}
-		if (_useButtonWasPressed && _focusList.hasObjects) {
+		if (useButtonWasPressed && _focusList.hasObjects) {
 			Usable usable = _focusList.GetUsable();
 			if (usable != null)
 				usable.Use();

@@ -78,13 +78,13 @@ public class InterfaceStateButtons : TorvoLor.Framework.INavigationInput, IState
 
 		float xPos = GetXCenter() - TorvoLor.Framework.BaseInterfaceManager.buttonWidth * 0.5f;
 
-		int count = _alignment == TorvoLor.Framework.Alignment.Vertical ? _buttonNames.Count : Math.Min(_buttonNames.Count, 1);
+		int rows = _alignment == TorvoLor.Framework.Alignment.Vertical ? _buttonNames.Count : Math.Min(_buttonNames.Count, 1);
 		if(_hasTitle)
-			count++;
+			rows++;
 
 		// The title counts as one row, and so do all the buttons of a horizontal menu. Rows are
 		// buttonHeight tall with half-height gaps, e.g. 4 rows of 40 give 4*40 + 3*20 = 220.
-		float totalHeight = count * TorvoLor.Framework.BaseInterfaceManager.buttonHeight + (count - 1) * (TorvoLor.Framework.BaseInterfaceManager.buttonHeight * 0.5f);
+		float totalHeight = rows * TorvoLor.Framework.BaseInterfaceManager.buttonHeight + (rows - 1) * (TorvoLor.Framework.BaseInterfaceManager.buttonHeight * 0.5f);
 		float yPos = GetYCenter() - totalHeight * 0.5f;
 
 		if(_hasTitle) {
@@ -133,7 +133,7 @@ public class InterfaceStateButtons : TorvoLor.Framework.INavigationInput, IState
 			if(_alignment == TorvoLor.Framework.Alignment.Vertical)
 				return TorvoLor.Framework.BaseInterfaceManager.buttonWidth;
 			else
-				return count * (TorvoLor.Framework.BaseInterfaceManager.buttonWidth) + (count - 1) * TorvoLor.Framework.BaseInterfaceManager.margin;
+				return count * TorvoLor.Framework.BaseInterfaceManager.buttonWidth + (count - 1) * TorvoLor.Framework.BaseInterfaceManager.margin;
 		}
 	}
 
